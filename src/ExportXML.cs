@@ -10,8 +10,8 @@ using System.Xml.XPath;
 using AST_Global;
 using Sdl.Core.Globalization;
 using Sdl.ProjectAutomation.Core;
-using Doc = AST_Global.Forms.Functions;
-using Xsl = AST_Global.XSL.Functions;
+using Doc = Trados_Sneaker.Common;
+using Xsl = Trados_Sneaker.Common;
 
 #pragma warning disable CC0021 // Use nameof
 namespace Trados_Sneaker
@@ -256,7 +256,7 @@ namespace Trados_Sneaker
                 main.backgroundWorker_export.ReportProgress(progressCnt);
 
                 Doc.SetProgressText(main.label_export_progress, "파일 입력 중...");
-                var projectFiles = project.AddFiles(files.ToArray());
+                var projectFiles = project.AddFiles(files.Where(file => file != excelFile).ToArray());
                 var projectTask = project.RunAutomaticTask(projectFiles.GetIds(), AutomaticTaskTemplateIds.Scan);
 
                 Doc.SetProgressText(main.label_export_progress, "사전 번역 설정 중...");
@@ -268,6 +268,7 @@ namespace Trados_Sneaker
                 var sourceFiles = project.GetSourceLanguageFiles();
                 foreach (var sourceFile in sourceFiles)
                 {
+                    if (main.backgroundWorker_export.CancellationPending) throw new OperationCanceledException();
                     if (sourceFile.Role == FileRole.Translatable)
                     {
                         Doc.SetProgressText(main.label_export_progress, "파일 변환 중...");
@@ -297,6 +298,7 @@ namespace Trados_Sneaker
                 List<ProjectFile> transFiles = project.GetTargetLanguageFiles().Where(x => x.Language.Equals(trgLangs.First())).ToList();
                 foreach (var source in sourceFiles)
                 {
+                    if (main.backgroundWorker_export.CancellationPending) throw new OperationCanceledException();
                     // The target file's source path may carry a trailing .sdlxliff. It is stripped
                     // so it compares equal to the original source path. First throws when no
                     // target file matches.

@@ -111,15 +111,16 @@ namespace Trados_Sneaker
 			String TEMP_FILE = null; // 임시 파일 초기화 
 			try
 			{
-				AST_Global.Forms.Functions.SetProgressText(main.label_import_progress, "초기화 중...");
+				Common.SetProgressText(main.label_import_progress, "초기화 중...");
 				int total = files.Count;
 				int index = 0;
 				main.backgroundWorker_import.ReportProgress(index);
 				foreach (string sdlxliff in files)
 				{
+					if (main.backgroundWorker_import.CancellationPending) throw new OperationCanceledException();
 					// 1. 임시 폴더 생성
 					// 먼저 번역 파일을 가지고 SDL 프로젝트를 임시로 만듭니다.
-					AST_Global.Forms.Functions.SetProgressText(main.label_import_progress, "임시 폴더 생성 중...");
+					Common.SetProgressText(main.label_import_progress, "임시 폴더 생성 중...");
 					// 1.1  Project Info를 설정합니다
 					String projName = DateTime.Now.ToString("yyyyMMddHHmmss");
 					var projectInfo = new ProjectInfo
@@ -134,7 +135,7 @@ namespace Trados_Sneaker
 					// project creation fails.
 					this.localProjectFolders.Add(localPath); // 오류 시 임시 폴더는 지웁니다
 
-					AST_Global.Forms.Functions.SetProgressText(main.label_import_progress, "skeleton 분석 중...");
+					Common.SetProgressText(main.label_import_progress, "skeleton 분석 중...");
 					var base_url = new Uri(new FileInfo(Path.GetDirectoryName(sdlxliff)).FullName);
 					string skeleton = Path.ChangeExtension(sdlxliff, ".skeleton");
 					// With "_temp.sdlxliff" as the new extension, "a.sdlxliff" becomes
@@ -164,7 +165,7 @@ namespace Trados_Sneaker
 					projectInfo.TargetLanguages = targetLanguages;
 					FileBasedProject project = new FileBasedProject(projectInfo);
 
-					AST_Global.Forms.Functions.SetProgressText(main.label_import_progress, "파일 변환 중...");
+					Common.SetProgressText(main.label_import_progress, "파일 변환 중...");
 					// file을 추가합니다
 					var sourceFile = project.AddFiles(new string[] { sdlxliff });
 					var scanTask = project.RunAutomaticTask(sourceFile.GetIds(), "Sdl.ProjectApi.AutomaticTasks.Scan");
@@ -182,7 +183,7 @@ namespace Trados_Sneaker
 						}
 					}
 
-					AST_Global.Forms.Functions.SetProgressText(main.label_import_progress, "XML 파일 생성 중...");
+					Common.SetProgressText(main.label_import_progress, "XML 파일 생성 중...");
 					// 2. 번역이 반영된 XML 파일 생성
 					// 파일을 모두 XML로 생성합니다.
 					var targetFiles = project.GetTargetLanguageFiles();
@@ -194,13 +195,13 @@ namespace Trados_Sneaker
 					ProjectFile xmlFile = project.GetFile(ff.ProjectFileId); // os xml 파일
 					
 					// Xml 파일 오픈 후, 연동 작업 진행
-					AST_Global.Forms.Functions.SetProgressText(main.label_import_progress, "XML 파일 구조 분석 중...");
+					Common.SetProgressText(main.label_import_progress, "XML 파일 구조 분석 중...");
 					doc_skeleton = XDocument.Load(xmlFile.LocalFilePath);
 					XElement firstElement_xml = doc_skeleton.Root.Elements().FirstOrDefault();
 					if (firstElement_xml == null)
 						throw new Exception(skeleton + " 파일의 구조가 잘못되었습니다");
 
-					AST_Global.Forms.Functions.SetProgressText(main.label_import_progress, "파일 병합 중...");
+					Common.SetProgressText(main.label_import_progress, "파일 병합 중...");
 					var arguments = new Dictionary<string, string>()
 					{
 						{ "xml", xmlFile.LocalFilePath }, //XmlDocument
@@ -216,12 +217,12 @@ namespace Trados_Sneaker
 					// The XSL runs against the skeleton as input and reads the generated target
 					// XML and the code table through the "xml" and "codexml" parameters; the
 					// merged result is written to TEMP_FILE.
-					AST_Global.XSL.Functions.ExecuteXslt(base_url, new FileStream(replaceXslPath, FileMode.Open, FileAccess.Read), skeleton, TEMP_FILE, arguments);
+					Common.ExecuteXslt(base_url, new FileStream(replaceXslPath, FileMode.Open, FileAccess.Read), skeleton, TEMP_FILE, arguments);
 
 					File.Copy(TEMP_FILE, Path.Combine(debug.ToString(), Path.GetFileName(TEMP_FILE)), true);
 
 					// 다시 로드하여 새로 만든 파일 연산 
-					AST_Global.Forms.Functions.SetProgressText(main.label_import_progress, "병합된 파일 분석 중...");
+					Common.SetProgressText(main.label_import_progress, "병합된 파일 분석 중...");
 					doc_skeleton = XDocument.Load(TEMP_FILE);
 					firstElement_xml = doc_skeleton.Root.Elements().FirstOrDefault();
 					if (firstElement_xml == null)
@@ -232,7 +233,7 @@ namespace Trados_Sneaker
 					projectInfo.LocalProjectFolder = Path.Combine(projectInfo.LocalProjectFolder, projName);
 					FileBasedProject xml_project = new FileBasedProject(projectInfo);
 
-					AST_Global.Forms.Functions.SetProgressText(main.label_import_progress, "파일 변환 중...");
+					Common.SetProgressText(main.label_import_progress, "파일 변환 중...");
 					// file을 추가합니다
 					var xmlFiles = xml_project.AddFiles(new string[] { TEMP_FILE });
 					var xml_scanTask = xml_project.RunAutomaticTask(xmlFiles.GetIds(), "Sdl.ProjectApi.AutomaticTasks.Scan");
@@ -251,7 +252,7 @@ namespace Trados_Sneaker
 					}
 
 					// 최종 파일 생성하고 출력물 저장
-					AST_Global.Forms.Functions.SetProgressText(main.label_import_progress, "파일 생성 중...");
+					Common.SetProgressText(main.label_import_progress, "파일 생성 중...");
 					// 값이 업데이트된 파일을 생성합니다
 					var Files = xml_project.GetTargetLanguageFiles();
 					var Task = xml_project.RunAutomaticTask(Files.GetIds(), "Sdl.ProjectApi.AutomaticTasks.GenerateTargetTranslation");
@@ -260,7 +261,7 @@ namespace Trados_Sneaker
 					TaskFileInfo[] outputFiles = Task.OutputFiles;
 
 					// 파일 카피
-					AST_Global.Forms.Functions.SetProgressText(main.label_import_progress, "저장 장소로 복사 중...");
+					Common.SetProgressText(main.label_import_progress, "저장 장소로 복사 중...");
 					// Every target output of the second project is copied, named by source name
 					// plus target language.
 					foreach (TaskFileInfo FF in outputFiles)

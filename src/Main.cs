@@ -161,11 +161,12 @@ namespace Trados_Sneaker
 			{
 				// Confirming cancels this close and asks the workers to cancel. It then deletes
 				// the temporary Studio project folders and calls Close again, which re-enters this
-				// handler.
+				// handler and closes as when idle; Cancel keeps the window open.
 				if (MessageBox.Show(this, "작업이 진행 중 입니다. 종료하시겠습니까?", "종료 확인", MessageBoxButtons.OKCancel) == DialogResult.OK)
 				{
 					e.Cancel = true;
 					backgroundlist.Where(w => w.Value.IsBusy).ToList().ForEach(w => { w.Value.CancelAsync(); w.Value.Dispose(); });
+					backgroundlist.Clear();
 					try
 					{
 						if (export != null && export.localProjectFolder != null && Directory.Exists(export.localProjectFolder))
@@ -181,6 +182,7 @@ namespace Trados_Sneaker
 						MessageBox.Show(ex.Message);
 					}
 				}
+				else e.Cancel = true;
 			}
 			else
 			{
@@ -340,12 +342,16 @@ namespace Trados_Sneaker
 		{
 			BackgroundWorker bw = sender as BackgroundWorker;
 			string folder = e.Argument as string;
+			try
+			{
 			if (bw.Equals(backgroundWorker_export))
 				e.Result = export.Export(folder);
 			else if(bw.Equals(backgroundWorker_import))
 				e.Result = import.Import(folder);
 			else
 				throw new Exception("정의되지 않은 BackgroundWorker");
+			}
+			catch (OperationCanceledException) { e.Cancel = true; }
 		}
 
 		private void BackgroundWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
