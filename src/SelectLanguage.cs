@@ -417,16 +417,17 @@ namespace Trados_Sneaker
                 {
                     // The old code is taken from drv before the row changes, because editing the
                     // key column changes what drv returns.
-                    var data = dataview.Table.Rows.Cast<DataRow>().FirstOrDefault(x => x[codeColumn].ToString() == drv[codeColumn].ToString());
+                    string oldCode = drv[codeColumn].ToString();
+                    var data = dataview.Table.Rows.Cast<DataRow>().FirstOrDefault(x => x[codeColumn].ToString() == oldCode);
                     if (data != null)
                     {
                         data[codeColumn] = a.code;
                         data[labelColumn] = a.name + " (" + a.code + ")";
                         dataview.Table.AcceptChanges();
                     }
-                    // The XML is searched by the old code, read from drv. The text column is not
-                    // updated here, only the code and label.
-                    var fdata = langCode_doc.Root.XPathSelectElement("code[@lang='" + drv[codeColumn] + "']");
+                    // The XML is searched by the old code, read from drv before the change. The text
+                    // column is not updated here, only the code and label.
+                    var fdata = langCode_doc.Root.XPathSelectElement("code[@lang='" + oldCode + "']");
                     if (fdata != null)
                     {
                         fdata.SetAttributeValue("lang", a.code);

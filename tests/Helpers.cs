@@ -67,7 +67,19 @@ namespace Tests
 
 		public static T Get<T>(object target, string field) => (T)target.GetType().GetField(field, All).GetValue(target);
 
+		public static void Set(object target, string field, object value) => target.GetType().GetField(field, All).SetValue(target, value);
+
 		public static readonly Action<Form> Ok = form => form.DialogResult = DialogResult.OK;
+
+		/// <summary>
+		/// An answer that types the texts into the named text boxes and clicks the OK button.
+		/// </summary>
+		public static Action<Form> Fill(params string[] boxesAndTexts) => form =>
+		{
+			for (int i = 0; i < boxesAndTexts.Length; i += 2)
+				Get<TextBox>(form, boxesAndTexts[i]).Text = boxesAndTexts[i + 1];
+			Get<Button>(form, "button_ok").PerformClick();
+		};
 
 		/// <summary>
 		/// Runs action while a timer hands each modal window that opens to the next answer, which
