@@ -371,6 +371,9 @@ namespace Trados_Sneaker
             // Each saved set gets its own delete submenu, and its handler finds the set by the
             // parent item's position.
             item.DropDownItemClicked += item_DropDownItemClicked;
+            // Mono raises no DropDownItemClicked for an item that has a submenu, only its Click;
+            // applying a set twice changes nothing.
+            item.Click += (s, e) => toolStripSplitButton_code_save_DropDownItemClicked(toolStripSplitButton_code_save, new ToolStripItemClickedEventArgs(item));
 
             toolStripSplitButton_code_save.DropDownItems.Add(item);
         }

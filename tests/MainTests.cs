@@ -68,7 +68,7 @@ namespace Tests
 				office.Items[0].Selected = true;
 				office.Items[2].Selected = true;
 				Ui.Call(office, "OnKeyDown", new KeyEventArgs(Keys.Delete));
-				Assert.Equal(1, office.Items.Count);
+				Assert.Single(office.Items);
 				office.Items[0].Selected = true;
 				Ui.Call(office, "OnKeyDown", new KeyEventArgs(Keys.Delete));
 				Assert.True(hint.Visible);
@@ -136,8 +136,7 @@ namespace Tests
 				Ui.Get<CheckBox>(lang, "checkBox_all").Checked = false;
 				list.SetItemChecked(Index(list, "de-DE"), true);
 				var item = (ToolStripMenuItem)presets.DropDownItems[2];
-				// The preset's name item opens its delete submenu; the split button hears the click.
-				Ui.Call(lang, "toolStripSplitButton_code_save_DropDownItemClicked", presets, new ToolStripItemClickedEventArgs(item));
+				item.PerformClick();
 				Assert.Equal(new[] { Index(list, "ko-KR"), Index(list, "ja-JP") }, list.CheckedIndices.Cast<int>().OrderBy(x => x));
 
 				Ui.Answer(() => item.DropDownItems[0].PerformClick(), Ui.Ok);
