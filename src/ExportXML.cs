@@ -234,6 +234,10 @@ namespace Trados_Sneaker
                     workbook = null;
                 }
 
+                // As with the constructor that takes items, the term sheet never reaches the
+                // project as a source file.
+                files = files.Where(file => file != excelFile).ToList();
+
                 var trgLangs = new List<Language>();
                 // Each codeColumn value must be a culture name that CultureInfo accepts. An empty
                 // langs list makes First throw below.
@@ -256,7 +260,7 @@ namespace Trados_Sneaker
                 main.backgroundWorker_export.ReportProgress(progressCnt);
 
                 Doc.SetProgressText(main.label_export_progress, "파일 입력 중...");
-                var projectFiles = project.AddFiles(files.Where(file => file != excelFile).ToArray());
+                var projectFiles = project.AddFiles(files.ToArray());
                 var projectTask = project.RunAutomaticTask(projectFiles.GetIds(), AutomaticTaskTemplateIds.Scan);
 
                 Doc.SetProgressText(main.label_export_progress, "사전 번역 설정 중...");

@@ -91,7 +91,7 @@ namespace Sdl.ProjectAutomation.Core
 		public Language[] TargetLanguages { get; set; }
 	}
 
-	public enum FileRole { Unknown, Translatable, Reference }
+	public enum FileRole { Translatable, Reference }
 
 	public class ProjectFile
 	{
@@ -144,10 +144,7 @@ namespace Sdl.ProjectAutomation.Core
 	{
 		public TranslationProviderCascadeEntry(string path, bool performTranslation, bool performSearch, bool performConcordanceSearch)
 		{
-			Path = path;
 		}
-
-		public string Path { get; }
 	}
 
 	public class TranslationProviderConfiguration

@@ -114,6 +114,7 @@ namespace Tests
 				var sdlxliff = Path.Combine(output, "b", "ko-KR", "b_ko-KR.sdlxliff");
 				Assert.Equal(new[] { "One{br}Two{tab}Three", "Save", "Open" }, Segments(sdlxliff));
 				Assert.False(Directory.Exists(Path.Combine(output, "OSD")));
+				Assert.Equal(100, Ui.Get<ProgressBar>(main, "progressBar_export").Value);
 
 				Translate(sdlxliff, source => source.Replace("One", "하나").Replace("Three", "셋").Replace("Open", "열기").Replace("Save", "보관"));
 				Assert.True(new ImportXML(main, new List<string> { sdlxliff }).Import(output));
