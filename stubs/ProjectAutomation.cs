@@ -265,13 +265,14 @@ namespace Sdl.ProjectAutomation.FileBased
 		{
 			var native = source.LocalFilePath;
 			if (native.EndsWith(".sdlxliff")) return;
+			var data = File.ReadAllBytes(native);
 			var texts = new List<string>();
-			Walk(File.ReadAllBytes(native), Path.GetExtension(native), text => { texts.Add(text); return text; });
+			Walk(data, Path.GetExtension(native), text => { texts.Add(text); return text; });
 
 			var maxSize = settings.GetSettingsGroup("SDL XLIFF 1.0 v 1.0.0.0").GetSetting<int>("MaximumFileEmbed").Value;
-			var reference = new FileInfo(native).Length > maxSize * 1024L * 1024L
+			var reference = data.Length > maxSize * 1024L * 1024L
 				? new XElement(ns + "external-file", new XAttribute("href", new Uri(native).AbsoluteUri))
-				: new XElement(ns + "internal-file", new XAttribute("form", "base64"), System.Convert.ToBase64String(File.ReadAllBytes(native)));
+				: new XElement(ns + "internal-file", new XAttribute("form", "base64"), System.Convert.ToBase64String(data));
 			var body = texts.Select((text, i) => new XElement(ns + "trans-unit", new XAttribute("id", i + 1),
 				new XElement(ns + "source", text),
 				new XElement(ns + "seg-source", new XElement(ns + "mrk", new XAttribute("mtype", "seg"), new XAttribute("mid", i + 1), text))));
