@@ -110,10 +110,13 @@ namespace Trados_Sneaker
 			#endregion 기본 세팅
 
 			DesktopLocation = Functions.Get_Into_Screen(this);
-			// Each cancel button sits exactly over its start button. Button_start_EnabledChanged
+			// Each cancel button sits exactly over its start button, in front of it so that it
+			// shows over the disabled start button. Button_start_EnabledChanged
 			// shows only one of the pair at a time.
 			button_cancel_export.Location = button_export.Location;
 			button_cancel_import.Location = button_import.Location;
+			button_cancel_export.BringToFront();
+			button_cancel_import.BringToFront();
 
 			#region listview 초기 세팅
 			var el = new XElement("tag");

@@ -249,10 +249,11 @@ namespace Trados_Sneaker
                 DataRowView drv = checkedListBox_lang.Items[selectIndex] as DataRowView;
 
                 // A right click selects the item under the cursor so the context menu acts on it.
-                // It only adds a tick, it never removes one.
-                checkedListBox_lang.SetSelected(selectIndex, true);
+                // It only adds a tick, it never removes one. The tick comes first: it resets the
+                // bound list, which would drop the selection.
                 if (!Convert.ToBoolean(drv[checkedColumn]))
                     checkedListBox_lang.SetItemChecked(selectIndex, !Convert.ToBoolean(drv[checkedColumn]));
+                checkedListBox_lang.SetSelected(selectIndex, true);
             }
         }
 
@@ -438,6 +439,8 @@ namespace Trados_Sneaker
 
                         langCode_doc.Save("xsls\\lang-code.xml");
                     }
+                    // AcceptChanges resets the bound list; the ticks are shown again from the table.
+                    setSelectedCount();
                 }
             }
         }

@@ -125,6 +125,20 @@ namespace Tests
 			}
 		}
 
+		/// <summary>
+		/// Disables the start button as Button_start_Click does; its cancel button must then show
+		/// in front of it, and a click on it asks the worker to cancel.
+		/// </summary>
+		static void Running(Main main, string start, string cancel)
+		{
+			var startButton = Ui.Get<Button>(main, start);
+			var cancelButton = Ui.Get<Button>(main, cancel);
+			startButton.Enabled = false;
+			Assert.True(cancelButton.Visible);
+			Assert.True(startButton.Parent.Controls.GetChildIndex(cancelButton) < startButton.Parent.Controls.GetChildIndex(startButton));
+			Ui.Call(main, "Button_cancel_Click", cancelButton, EventArgs.Empty);
+		}
+
 		[Fact]
 		public void Cancel_StopsExportAndImportBeforeTheNextFile_RemovesTheProjectFolder_AndTellsTheWorker()
 		{
@@ -134,7 +148,7 @@ namespace Tests
 				var output = Path.Combine(box.Folder, "out");
 				var export = Export(box, new[] { "ko-KR" }, box.Write("in/a.docx", Ui.Docx("Hello")));
 				Ui.Set(main, "export", export);
-				main.backgroundWorker_export.CancelAsync();
+				Running(main, "button_export", "button_cancel_export");
 				var work = new DoWorkEventArgs(output);
 				Ui.Call(main, "BackgroundWorker_DoWork", main.backgroundWorker_export, work);
 				Assert.True(work.Cancel);
@@ -142,7 +156,8 @@ namespace Tests
 				Assert.False(Directory.Exists(output));
 
 				Ui.Set(main, "import", new ImportXML(main, new List<string> { box.Write("x.sdlxliff", new byte[1]) }));
-				main.backgroundWorker_import.CancelAsync();
+				Ui.Get<GrayIris.Utilities.UI.Controls.YaTabControl>(main, "yaTabControl_function").SelectedIndex = 1;
+				Running(main, "button_import", "button_cancel_import");
 				work = new DoWorkEventArgs(output);
 				Ui.Call(main, "BackgroundWorker_DoWork", main.backgroundWorker_import, work);
 				Assert.True(work.Cancel);

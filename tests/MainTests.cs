@@ -108,6 +108,7 @@ namespace Tests
 				var row = list.GetItemRectangle(Index(list, "de-DE"));
 				Ui.Call(list, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, row.X + 40, row.Y + row.Height / 2, 0));
 				Assert.True(list.GetItemChecked(Index(list, "de-DE")));
+				Assert.Equal(Index(list, "de-DE"), list.SelectedIndex);
 				Assert.Equal("선택된 언어 : 3 / 15", count.Text);
 			}
 		}
@@ -158,8 +159,10 @@ namespace Tests
 				Ui.Answer(() => Ui.Call(lang, "addToolStripMenuItem_Click", null, EventArgs.Empty), Ui.Ok, Ui.Fill("textBox_code", "sv-SE", "textBox_name", "스웨덴어"));
 				Assert.Equal("sv-SE=스웨덴어", saved());
 
+				list.SetItemChecked(Index(list, "de-DE"), true);
 				list.SelectedIndex = Index(list, "sv-SE");
 				Ui.Answer(() => Ui.Call(lang, "editToolStripMenuItem_Click", null, EventArgs.Empty), Ui.Ok, Ui.Fill("textBox_code", "sv-FI", "textBox_name", "스웨덴어(핀란드)"));
+				Assert.True(list.GetItemChecked(Index(list, "de-DE")));
 				Assert.Equal("sv-FI=스웨덴어(핀란드)", saved());
 				Assert.Equal("스웨덴어(핀란드) (sv-FI)", ((System.Data.DataRowView)list.Items[Index(list, "sv-FI")])["labelColumn"]);
 
