@@ -42,7 +42,7 @@ namespace Trados_Sneaker
             XsltCompiler compiler = proc.NewXsltCompiler();
             XsltExecutable xexecutable = compiler.Compile(xslStream);
             DomDestination outputTarget = new DomDestination();
-            using (FileStream inputStream = new FileStream(inputPath, FileMode.Open))
+            using (FileStream inputStream = new FileStream(inputPath, FileMode.Open, FileAccess.Read))
             {
                 XsltTransformer transformer = xexecutable.Load();
                 // The base URI lets the stylesheet resolve relative references such as document()

@@ -63,8 +63,7 @@ namespace Trados_Sneaker
         }
 
         /// <summary>
-        /// Reads every row of the list view, so xlsx entries stay in the file list here, unlike the
-        /// constructor that takes items.
+        /// Reads every row of the list view; xlsx entries stay in the file list for CheckExsist.
         /// </summary>
         public ExportXML(Main main, ListView view, int column, List<DataRow> langs, string codeColumn, string souceLang)
         {
@@ -81,9 +80,6 @@ namespace Trados_Sneaker
         {
             files = new List<string>();
             foreach (ListViewItem item in items) files.Add(item.SubItems[column].Text);
-            // The term sheet is loaded separately by CheckExsist, so it never reaches the Trados
-            // project as a source file.
-            files = files.Where(file => !file.ToLower().EndsWith(".xlsx")).ToList();
 
             this.main = main;
             this.langs = langs;
@@ -234,8 +230,7 @@ namespace Trados_Sneaker
                     workbook = null;
                 }
 
-                // As with the constructor that takes items, the term sheet never reaches the
-                // project as a source file.
+                // The term sheet, loaded by CheckExsist, never reaches the project as a source file.
                 files = files.Where(file => file != excelFile).ToList();
 
                 var trgLangs = new List<Language>();
@@ -358,7 +353,7 @@ namespace Trados_Sneaker
                     string sourceFile2 = null;
 
                     // 추가작업. XLIFF XML 추출
-                    if (source.LocalFilePath.EndsWith(".idml"))
+                    if (source.LocalFilePath.EndsWith(".idml", StringComparison.OrdinalIgnoreCase))
                     {
                         // IDML의 sdlxliff 변환 결과 파일 입력
                         var idmlSdlxliff = Path.ChangeExtension(projectFile.LocalFilePath, ".xml");

@@ -153,9 +153,7 @@ namespace Trados_Sneaker
 					// 원본이 IDML 이라면 IDML 용 XSL을 호출합니다
 					string original = firstElement_skeleton.Attribute("original").Value;
 					String replaceXslPath = "xsls\\04-replace.xsl";
-					// The check is case-sensitive, so ".IDML" falls back to the generic replace
-					// XSL.
-					if (original.EndsWith(".idml"))
+					if (original.EndsWith(".idml", StringComparison.OrdinalIgnoreCase))
 						replaceXslPath = "xsls\\idml\\replace.xsl"; // idml xsl
 
 					// file 지정

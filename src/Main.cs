@@ -162,13 +162,14 @@ namespace Trados_Sneaker
 		{
 			if (backgroundlist.Count(w => w.Value.IsBusy) > 0)
 			{
-				// Confirming cancels this close and asks the workers to cancel. It then deletes
-				// the temporary Studio project folders and calls Close again, which re-enters this
-				// handler and closes as when idle; Cancel keeps the window open.
+				// Confirming cancels this close, asks the workers to cancel and waits, pumping
+				// messages, until they have stopped; their completion message is not shown. It then
+				// deletes the temporary Studio project folders and calls Close again, which re-enters
+				// this handler and closes as when idle; Cancel keeps the window open.
 				if (MessageBox.Show(this, "작업이 진행 중 입니다. 종료하시겠습니까?", "종료 확인", MessageBoxButtons.OKCancel) == DialogResult.OK)
 				{
 					e.Cancel = true;
-					backgroundlist.Where(w => w.Value.IsBusy).ToList().ForEach(w => { w.Value.CancelAsync(); w.Value.Dispose(); });
+					backgroundlist.Where(w => w.Value.IsBusy).ToList().ForEach(w => { w.Value.CancelAsync(); w.Value.RunWorkerCompleted -= BackgroundWorker_RunWorkerCompleted; while (w.Value.IsBusy) { Application.DoEvents(); System.Threading.Thread.Sleep(10); } w.Value.Dispose(); });
 					backgroundlist.Clear();
 					try
 					{

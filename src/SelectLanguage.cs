@@ -159,7 +159,7 @@ namespace Trados_Sneaker
             // leaving a 5-pixel margin.
             if (Location.X >= maxWidth) Location = new Point(maxWidth - Width - 5, Location.Y);
 
-            if (Location.Y >= maxHeight) Location = new Point(Location.X, maxHeight - Height - 5 - Location.Y);
+            if (Location.Y >= maxHeight) Location = new Point(Location.X, maxHeight - Height - 5);
         }
 
         private void textBox_search_TextChanged(object sender, EventArgs e)
@@ -327,6 +327,7 @@ namespace Trados_Sneaker
                         toolStripSplitButton_code_save.DropDownItemClicked -= toolStripSplitButton_code_save_DropDownItemClicked;
                         toolStripSplitButton_code_save.DropDownItemClicked += toolStripSplitButton_code_save_DropDownItemClicked;
                     }
+                    aa.Dispose();
                 }
             }
             else if (Convert.ToString(e.ClickedItem.Tag) == "lang") // langs click

@@ -81,7 +81,9 @@ namespace Tests
 
 				var import = new ImportXML(main, new List<string> { sdlxliff });
 				Assert.True(import.CheckExsist());
-				Assert.True(import.Import(output));
+				// The skeleton only has to be readable: another program may hold it open for reading.
+				using (new FileStream(Path.ChangeExtension(sdlxliff, ".skeleton"), FileMode.Open, FileAccess.Read, FileShare.Read))
+					Assert.True(import.Import(output));
 				Assert.Equal(new[] { "안녕하세요", "World" }, Texts(Path.Combine(output, "a_ko-KR.docx"), "word/document.xml", "t"));
 				Assert.Equal(100, Ui.Get<ProgressBar>(main, "progressBar_import").Value);
 				Assert.False(File.Exists(Path.ChangeExtension(sdlxliff, "_temp.sdlxliff")));
@@ -94,7 +96,7 @@ namespace Tests
 			using (var box = new Sandbox())
 			{
 				var main = box.Start();
-				var idml = box.Write("in/b.idml", Ui.Zip("mimetype", "application/vnd.adobe.indesign-idml-package",
+				var idml = box.Write("in/b.IDML", Ui.Zip("mimetype", "application/vnd.adobe.indesign-idml-package",
 					"Stories/Story_u1.xml", "<Story><Content>One\u2028Two\tThree</Content><Content>Save</Content><Content>Open</Content></Story>"));
 				var sheet = Path.Combine(box.Folder, "in", "OSD.xlsx");
 				using (var book = new ClosedXML.Excel.XLWorkbook())
@@ -118,7 +120,7 @@ namespace Tests
 
 				Translate(sdlxliff, source => source.Replace("One", "하나").Replace("Three", "셋").Replace("Open", "열기").Replace("Save", "보관"));
 				Assert.True(new ImportXML(main, new List<string> { sdlxliff }).Import(output));
-				var imported = Path.Combine(output, "b_ko-KR.idml");
+				var imported = Path.Combine(output, "b_ko-KR.IDML");
 				Assert.Equal(new[] { "하나\u2028Two\t셋", "저장", "열기" }, Texts(imported, "Stories/Story_u1.xml", "Content"));
 				using (var zip = System.IO.Compression.ZipFile.OpenRead(imported))
 					Assert.Equal("mimetype", zip.Entries[0].FullName);
@@ -171,12 +173,14 @@ namespace Tests
 			using (var box = new Sandbox())
 			{
 				var main = box.Start();
-				var gate = new ManualResetEvent(false);
+				var done = new ManualResetEvent(false);
 				var worker = new BackgroundWorker { WorkerSupportsCancellation = true };
-				worker.DoWork += (s, e) => gate.WaitOne();
-				Ui.Get<Dictionary<string, BackgroundWorker>>(main, "backgroundlist")["listView_officefile"] = worker;
 				var export = Export(box, new[] { "ko-KR" });
 				export.localProjectFolder = Directory.CreateDirectory(Path.Combine(Main.baseFolder, "run")).FullName;
+				// Like a real run, it sees the cancel only after its current step, which still
+				// writes into the project folder.
+				worker.DoWork += (s, e) => { while (!worker.CancellationPending) Thread.Sleep(10); Thread.Sleep(300); Directory.CreateDirectory(Path.Combine(export.localProjectFolder, "step")); done.Set(); };
+				Ui.Get<Dictionary<string, BackgroundWorker>>(main, "backgroundlist")["listView_officefile"] = worker;
 				Ui.Set(main, "export", export);
 				worker.RunWorkerAsync();
 
@@ -184,9 +188,8 @@ namespace Tests
 				Assert.True(main.Visible);
 				Ui.Answer(() => main.Close(), Ui.Ok);
 				Assert.True(main.IsDisposed);
-				Assert.True(worker.CancellationPending);
+				Assert.True(done.WaitOne(5000));
 				Assert.False(Directory.Exists(export.localProjectFolder));
-				gate.Set();
 			}
 		}
 
@@ -227,6 +230,10 @@ namespace Tests
 				var broken = Export(box, new[] { "ko-KR" }, idml, sheet);
 				Assert.False(broken.CheckExsist());
 				Assert.NotEqual("추출된 XML이 없습니다", broken.error);
+				// Built from list rows, the export finds the same term sheet.
+				var fromRows = new ExportXML(box.Main, new[] { idml, sheet }.Select(f => new ListViewItem(new[] { "", "", f })).ToList(), 2, null, null, null);
+				Assert.False(fromRows.CheckExsist());
+				Assert.Equal(broken.error, fromRows.error);
 
 				var sdlxliff = box.Write("t.sdlxliff", new byte[1]);
 				var import = new ImportXML(box.Main, new List<string> { sdlxliff });
