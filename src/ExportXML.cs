@@ -10,8 +10,6 @@ using System.Xml.XPath;
 using AST_Global;
 using Sdl.Core.Globalization;
 using Sdl.ProjectAutomation.Core;
-using Doc = Trados_Sneaker.Common;
-using Xsl = Trados_Sneaker.Common;
 
 #pragma warning disable CC0021 // Use nameof
 namespace Trados_Sneaker
@@ -194,7 +192,7 @@ namespace Trados_Sneaker
         {
             try
             {
-                Doc.SetProgressText(main.label_export_progress, "초기화 중...");
+                Common.SetProgressText(main.label_export_progress, "초기화 중...");
 
                 if (workbook != null)
                 {
@@ -254,14 +252,14 @@ namespace Trados_Sneaker
                 progressCnt = 0;
                 main.backgroundWorker_export.ReportProgress(progressCnt);
 
-                Doc.SetProgressText(main.label_export_progress, "파일 입력 중...");
+                Common.SetProgressText(main.label_export_progress, "파일 입력 중...");
                 var projectFiles = project.AddFiles(files.ToArray());
                 var projectTask = project.RunAutomaticTask(projectFiles.GetIds(), AutomaticTaskTemplateIds.Scan);
 
-                Doc.SetProgressText(main.label_export_progress, "사전 번역 설정 중...");
+                Common.SetProgressText(main.label_export_progress, "사전 번역 설정 중...");
                 Common.SetPreTranslate(project, 100, Sdl.ProjectAutomation.Settings.TranslationUpdateMode.OverwriteNoneExact, Sdl.ProjectAutomation.Settings.NoTranslationMemoryMatchFoundAction.LeaveTargetEmpty); // 100% 일치 검색
 
-                Doc.SetProgressText(main.label_export_progress, "TM 설정 중...");
+                Common.SetProgressText(main.label_export_progress, "TM 설정 중...");
                 Common.SetMasterTms(project, new List<Language>() { trgLangs.First() }, null);
 
                 var sourceFiles = project.GetSourceLanguageFiles();
@@ -270,7 +268,7 @@ namespace Trados_Sneaker
                     if (main.backgroundWorker_export.CancellationPending) throw new OperationCanceledException();
                     if (sourceFile.Role == FileRole.Translatable)
                     {
-                        Doc.SetProgressText(main.label_export_progress, "파일 변환 중...");
+                        Common.SetProgressText(main.label_export_progress, "파일 변환 중...");
                         var fileIds = new Guid[] { sourceFile.Id };
                         var conTask = project.RunAutomaticTask(fileIds, AutomaticTaskTemplateIds.Conversion);
                         // Task failures are recorded in error, and processing continues.
@@ -278,7 +276,7 @@ namespace Trados_Sneaker
                         progressCnt += langCnt;
                         main.backgroundWorker_export.ReportProgress((int)((double)progressCnt * 100 / totalCnt));
 
-                        Doc.SetProgressText(main.label_export_progress, "번역 언어 생성 중...");
+                        Common.SetProgressText(main.label_export_progress, "번역 언어 생성 중...");
                         var splTask = project.RunAutomaticTask(fileIds, AutomaticTaskTemplateIds.Split);
                         Common.CheckTaskStatus(splTask, ref error);
                         progressCnt += langCnt;
@@ -287,13 +285,13 @@ namespace Trados_Sneaker
                     else throw new Exception(sourceFile.LocalFilePath + " 파일을 변환 할 수 없습니다!");
                 }
 
-                Doc.SetProgressText(main.label_export_progress, "사전 번역 중...");
+                Common.SetProgressText(main.label_export_progress, "사전 번역 중...");
                 // Restricted to the first language because the TM is attached only for that
                 // language.
                 List<ProjectFile> trgFiles = project.GetTargetLanguageFiles().Where(x => x.Language.Equals(trgLangs.First())).ToList();
                 Common.PreTranslate(project, trgFiles, ref sync, ref progressCnt, totalCnt, main.backgroundWorker_export, ref error);
 
-                Doc.SetProgressText(main.label_export_progress, "XML 파일 생성 중...");
+                Common.SetProgressText(main.label_export_progress, "XML 파일 생성 중...");
                 List<ProjectFile> transFiles = project.GetTargetLanguageFiles().Where(x => x.Language.Equals(trgLangs.First())).ToList();
                 foreach (var source in sourceFiles)
                 {
@@ -339,7 +337,7 @@ namespace Trados_Sneaker
                         // 바이너리 파일 복사
                         File.Copy(source.LocalFilePath, target, true);
                         var paramDic = new Dictionary<string, string>() { { "externalPath", target } };
-                        Xsl.ExecuteXslt(baseUri,
+                        Common.ExecuteXslt(baseUri,
                             new FileStream(@"xsls\05-identity.xsl", FileMode.Open, FileAccess.Read),
                             projectFile.LocalFilePath,
                             projectFile.LocalFilePath,
@@ -363,7 +361,7 @@ namespace Trados_Sneaker
                         // cheat.xsl overwrites the .xml output path with preprocessed XLIFF.
                         // skeleton.xsl and translate.xsl then read that file, so this must run
                         // first. translate.xsl overwrites the same path last.
-                        Xsl.ExecuteXslt(baseUri,
+                        Common.ExecuteXslt(baseUri,
                             new FileStream(@"xsls\idml\cheat.xsl", FileMode.Open, FileAccess.Read),
                             projectFile.LocalFilePath,
                             idmlSdlxliff,
@@ -371,13 +369,13 @@ namespace Trados_Sneaker
 
                         // IDML전용 추출모드
                         paramDic = new Dictionary<string, string>() { { "osdfile", new FileInfo(@"xsls\idml\OSD_termbase.xml").FullName } };
-                        Xsl.ExecuteXslt(baseUri,
+                        Common.ExecuteXslt(baseUri,
                             new FileStream(@"xsls\idml\skeleton.xsl", FileMode.Open, FileAccess.Read),
                             idmlSdlxliff,
                             skelfile,
                             paramDic);
 
-                        Xsl.ExecuteXslt(baseUri,
+                        Common.ExecuteXslt(baseUri,
                             new FileStream(@"xsls\idml\translate.xsl", FileMode.Open, FileAccess.Read),
                             idmlSdlxliff,
                             outfile,
@@ -385,13 +383,13 @@ namespace Trados_Sneaker
                     }
                     else
                     {
-                        Xsl.ExecuteXslt(baseUri,
+                        Common.ExecuteXslt(baseUri,
                             new FileStream(@"xsls\02-translate.xsl", FileMode.Open, FileAccess.Read),
                             projectFile.LocalFilePath,
                             outfile,
                             null);
 
-                        Xsl.ExecuteXslt(baseUri,
+                        Common.ExecuteXslt(baseUri,
                             new FileStream(@"xsls\03-skeleton.xsl", FileMode.Open, FileAccess.Read),
                             projectFile.LocalFilePath,
                             skelfile,
