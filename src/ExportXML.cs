@@ -66,7 +66,7 @@ namespace Trados_Sneaker
         public ExportXML(Main main, ListView view, int column, List<DataRow> langs, string codeColumn, string souceLang)
         {
             files = new List<string>();
-            foreach (ListViewItem item in view.Items.Cast<ListViewItem>()) files.Add(item.SubItems[column].Text);
+            foreach (ListViewItem item in view.Items) files.Add(item.SubItems[column].Text);
 
             this.main = main;
             this.langs = langs;
@@ -254,7 +254,7 @@ namespace Trados_Sneaker
 
                 Common.SetProgressText(main.label_export_progress, "파일 입력 중...");
                 var projectFiles = project.AddFiles(files.ToArray());
-                var projectTask = project.RunAutomaticTask(projectFiles.GetIds(), AutomaticTaskTemplateIds.Scan);
+                project.RunAutomaticTask(projectFiles.GetIds(), AutomaticTaskTemplateIds.Scan);
 
                 Common.SetProgressText(main.label_export_progress, "사전 번역 설정 중...");
                 Common.SetPreTranslate(project, 100, Sdl.ProjectAutomation.Settings.TranslationUpdateMode.OverwriteNoneExact, Sdl.ProjectAutomation.Settings.NoTranslationMemoryMatchFoundAction.LeaveTargetEmpty); // 100% 일치 검색
@@ -274,13 +274,13 @@ namespace Trados_Sneaker
                         // Task failures are recorded in error, and processing continues.
                         Common.CheckTaskStatus(conTask, ref error);
                         progressCnt += langCnt;
-                        main.backgroundWorker_export.ReportProgress((int)((double)progressCnt * 100 / totalCnt));
+                        main.backgroundWorker_export.ReportProgress(progressCnt * 100 / totalCnt);
 
                         Common.SetProgressText(main.label_export_progress, "번역 언어 생성 중...");
                         var splTask = project.RunAutomaticTask(fileIds, AutomaticTaskTemplateIds.Split);
                         Common.CheckTaskStatus(splTask, ref error);
                         progressCnt += langCnt;
-                        main.backgroundWorker_export.ReportProgress((int)((double)progressCnt * 100 / totalCnt));
+                        main.backgroundWorker_export.ReportProgress(progressCnt * 100 / totalCnt);
                     }
                     else throw new Exception(sourceFile.LocalFilePath + " 파일을 변환 할 수 없습니다!");
                 }
@@ -403,7 +403,7 @@ namespace Trados_Sneaker
                     Common.SetEmbeddedSize(project2, 80);
 
                     var projectFiles2 = project2.AddFiles(new string[] { outfile });
-                    var projectTask2 = project2.RunAutomaticTask(projectFiles2.GetIds(), AutomaticTaskTemplateIds.Scan);
+                    project2.RunAutomaticTask(projectFiles2.GetIds(), AutomaticTaskTemplateIds.Scan);
 
                     Common.SetPreTranslate(project2, 100, Sdl.ProjectAutomation.Settings.TranslationUpdateMode.OverwriteNoneExact, Sdl.ProjectAutomation.Settings.NoTranslationMemoryMatchFoundAction.LeaveTargetEmpty); // 100% 일치 검색
                     Common.SetMasterTms(project2, new List<Language>() { trgLangs.First() }, null);
@@ -476,7 +476,7 @@ namespace Trados_Sneaker
                         lock (sync)
                         {
                             progressCnt++;
-                            main.backgroundWorker_export.ReportProgress((int)((double)progressCnt * 100 / totalCnt));
+                            main.backgroundWorker_export.ReportProgress(progressCnt * 100 / totalCnt);
                         }
                     }
                 }

@@ -166,7 +166,7 @@ namespace Trados_Sneaker
 					Common.SetProgressText(main.label_import_progress, "파일 변환 중...");
 					// file을 추가합니다
 					var sourceFile = project.AddFiles(new string[] { sdlxliff });
-					var scanTask = project.RunAutomaticTask(sourceFile.GetIds(), "Sdl.ProjectApi.AutomaticTasks.Scan");
+					project.RunAutomaticTask(sourceFile.GetIds(), "Sdl.ProjectApi.AutomaticTasks.Scan");
 					var conversionTasks = project.GetSourceLanguageFiles();
 					foreach (var conversionTask in conversionTasks)
 					{
@@ -189,7 +189,7 @@ namespace Trados_Sneaker
 					Common.CheckTaskStatus(generateTask, ref this.error);
 
 					// 생성된 XML을 skeleton과 병합해서 진행합니다.
-					TaskFileInfo ff = generateTask.OutputFiles.First<TaskFileInfo>();
+					TaskFileInfo ff = generateTask.OutputFiles.First();
 					ProjectFile xmlFile = project.GetFile(ff.ProjectFileId); // os xml 파일
 					
 					// Xml 파일 오픈 후, 연동 작업 진행
@@ -234,7 +234,7 @@ namespace Trados_Sneaker
 					Common.SetProgressText(main.label_import_progress, "파일 변환 중...");
 					// file을 추가합니다
 					var xmlFiles = xml_project.AddFiles(new string[] { TEMP_FILE });
-					var xml_scanTask = xml_project.RunAutomaticTask(xmlFiles.GetIds(), "Sdl.ProjectApi.AutomaticTasks.Scan");
+					xml_project.RunAutomaticTask(xmlFiles.GetIds(), "Sdl.ProjectApi.AutomaticTasks.Scan");
 					var xml_conversionTasks = xml_project.GetSourceLanguageFiles();
 					foreach (var conversionTask in xml_conversionTasks)
 					{

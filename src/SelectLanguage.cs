@@ -165,7 +165,6 @@ namespace Trados_Sneaker
         private void textBox_search_TextChanged(object sender, EventArgs e)
         {
             var a = sender as TextBox;
-            ListViewItem li = new ListViewItem();
 
             checkedListBox_lang.ClearSelected();
 
@@ -209,7 +208,7 @@ namespace Trados_Sneaker
             DataRow dr = table.Rows.Find(drv[codeColumn].ToString());
             // The row is looked up by key in the table, not through the view index, because the
             // view's order and filter can differ from the table's.
-            dr[checkedColumn] = e.NewValue == CheckState.Checked ? true : false;
+            dr[checkedColumn] = e.NewValue == CheckState.Checked;
             // AcceptChanges keeps every row in the Unchanged state, so the view never holds
             // pending edits or deleted rows.
             dataview.Table.AcceptChanges();
