@@ -109,7 +109,7 @@ namespace Trados_Sneaker
 
             // The code column is the primary key, so Rows.Find works on it and a duplicate code
             // from the XML makes Rows.Add throw here.
-            table.PrimaryKey = new DataColumn[] { table.Columns[0] };
+            table.PrimaryKey = new DataColumn[] { table.Columns[codeColumn] };
 
             // Columns are read by position: column 0 is the code and column 1 the display name.
             // The label combines them, e.g. "English (en-GB)".
@@ -117,11 +117,11 @@ namespace Trados_Sneaker
                 x => table.Rows.Add(new object[] { x[0], x[1], x[1].ToString()+" ("+ x[0].ToString()+")", false, false }));
 
             // 소스 기본값이 en-GB
-            DataRow r = table.Rows.Cast<DataRow>().FirstOrDefault(x => x[0].ToString().ToLower() == "en-gb");
+            DataRow r = table.Rows.Cast<DataRow>().FirstOrDefault(x => x[codeColumn].ToString().ToLower() == "en-gb");
             // en-GB is required as the starting source language; load fails if it is missing from
             // the file.
             if (r != null)
-                r[4] = true;
+                r[sourceColumn] = true;
             else
                 throw new Exception("lang-code.xml에 en-GB가 없습니다");
             
