@@ -180,11 +180,11 @@ namespace Trados_Sneaker
         /// The lock keeps the shared counter consistent across workers; progress is progressCnt *
         /// 100 / totalCnt with integer division, e.g. 3 of 8 reports 37. totalCnt must not be zero.
         /// </summary>
-        public static void PreTranslate(FileBasedProject project, List<ProjectFile> pLangs, ref object sync, ref int progressCnt, int totalCnt, System.ComponentModel.BackgroundWorker worker, ref string errorLog)
+        public static void PreTranslate(FileBasedProject project, List<ProjectFile> targetFiles, ref object sync, ref int progressCnt, int totalCnt, System.ComponentModel.BackgroundWorker worker, ref string errorLog)
         {
-            foreach (var targtLang in pLangs)
+            foreach (var targetFile in targetFiles)
             {
-                AutomaticTask task = project.RunAutomaticTask(new[] { targtLang.Id }, AutomaticTaskTemplateIds.Translate);
+                AutomaticTask task = project.RunAutomaticTask(new[] { targetFile.Id }, AutomaticTaskTemplateIds.Translate);
                 CheckTaskStatus(task, ref errorLog);
                 if (worker != null)
                 {

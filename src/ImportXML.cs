@@ -165,14 +165,14 @@ namespace Trados_Sneaker
 
 					Common.SetProgressText(main.label_import_progress, "파일 변환 중...");
 					// file을 추가합니다
-					var sourceFile = project.AddFiles(new string[] { sdlxliff });
-					project.RunAutomaticTask(sourceFile.GetIds(), "Sdl.ProjectApi.AutomaticTasks.Scan");
-					var conversionTasks = project.GetSourceLanguageFiles();
-					foreach (var conversionTask in conversionTasks)
+					var projectFiles = project.AddFiles(new string[] { sdlxliff });
+					project.RunAutomaticTask(projectFiles.GetIds(), "Sdl.ProjectApi.AutomaticTasks.Scan");
+					var sourceFiles = project.GetSourceLanguageFiles();
+					foreach (var sourceFile in sourceFiles)
 					{
-						if (conversionTask.Role == FileRole.Translatable)
+						if (sourceFile.Role == FileRole.Translatable)
 						{
-							var ids = new Guid[] { conversionTask.Id };
+							var ids = new Guid[] { sourceFile.Id };
 							//conversiontask를 읽고
 							var convTask = project.RunAutomaticTask(ids, "Sdl.ProjectApi.AutomaticTasks.Conversion");
 							Common.CheckTaskStatus(convTask, ref this.error);
@@ -189,8 +189,8 @@ namespace Trados_Sneaker
 					Common.CheckTaskStatus(generateTask, ref this.error);
 
 					// 생성된 XML을 skeleton과 병합해서 진행합니다.
-					TaskFileInfo ff = generateTask.OutputFiles.First();
-					ProjectFile xmlFile = project.GetFile(ff.ProjectFileId); // os xml 파일
+					TaskFileInfo generatedFile = generateTask.OutputFiles.First();
+					ProjectFile xmlFile = project.GetFile(generatedFile.ProjectFileId); // os xml 파일
 					
 					// Xml 파일 오픈 후, 연동 작업 진행
 					Common.SetProgressText(main.label_import_progress, "XML 파일 구조 분석 중...");
@@ -235,12 +235,12 @@ namespace Trados_Sneaker
 					// file을 추가합니다
 					var xmlFiles = xml_project.AddFiles(new string[] { TEMP_FILE });
 					xml_project.RunAutomaticTask(xmlFiles.GetIds(), "Sdl.ProjectApi.AutomaticTasks.Scan");
-					var xml_conversionTasks = xml_project.GetSourceLanguageFiles();
-					foreach (var conversionTask in xml_conversionTasks)
+					var xml_sourceFiles = xml_project.GetSourceLanguageFiles();
+					foreach (var sourceFile in xml_sourceFiles)
 					{
-						if (conversionTask.Role == FileRole.Translatable)
+						if (sourceFile.Role == FileRole.Translatable)
 						{
-							var ids = new Guid[] { conversionTask.Id };
+							var ids = new Guid[] { sourceFile.Id };
 							//conversiontask를 읽고
 							var convTask = xml_project.RunAutomaticTask(ids, "Sdl.ProjectApi.AutomaticTasks.Conversion");
 							Common.CheckTaskStatus(convTask, ref this.error);
@@ -252,19 +252,19 @@ namespace Trados_Sneaker
 					// 최종 파일 생성하고 출력물 저장
 					Common.SetProgressText(main.label_import_progress, "파일 생성 중...");
 					// 값이 업데이트된 파일을 생성합니다
-					var Files = xml_project.GetTargetLanguageFiles();
-					var Task = xml_project.RunAutomaticTask(Files.GetIds(), "Sdl.ProjectApi.AutomaticTasks.GenerateTargetTranslation");
-					Common.CheckTaskStatus(Task, ref this.error);
+					var xml_targetFiles = xml_project.GetTargetLanguageFiles();
+					var xml_generateTask = xml_project.RunAutomaticTask(xml_targetFiles.GetIds(), "Sdl.ProjectApi.AutomaticTasks.GenerateTargetTranslation");
+					Common.CheckTaskStatus(xml_generateTask, ref this.error);
 
-					TaskFileInfo[] outputFiles = Task.OutputFiles;
+					TaskFileInfo[] outputFiles = xml_generateTask.OutputFiles;
 
 					// 파일 카피
 					Common.SetProgressText(main.label_import_progress, "저장 장소로 복사 중...");
 					// Every target output of the second project is copied, named by source name
 					// plus target language.
-					foreach (TaskFileInfo FF in outputFiles)
+					foreach (TaskFileInfo outputFile in outputFiles)
 					{
-						ProjectFile OSXMLFile = xml_project.GetFile(FF.ProjectFileId); // os xml 파일
+						ProjectFile OSXMLFile = xml_project.GetFile(outputFile.ProjectFileId); // os xml 파일
 						String rfilename = Path.GetFileNameWithoutExtension(OSXMLFile.Name) + "_" + OSXMLFile.Language;
 						String fileext = Path.GetExtension(OSXMLFile.Name);
 

@@ -103,7 +103,7 @@ namespace Trados_Sneaker
 		{
 			#region 기본 세팅
 			Drives = DriveInfo.GetDrives();
-			var fixedDrives = Drives.Where(aa => aa.DriveType == DriveType.Fixed);
+			var fixedDrives = Drives.Where(drive => drive.DriveType == DriveType.Fixed);
 			DriveList.AddRange(fixedDrives);
 			yaTabControl_function.SelectedIndex = 0;
 			Functions.Set_ListView_FirstColumnHeader_filename_Width(ref listView_officefile);

@@ -146,8 +146,8 @@ namespace Trados_Sneaker
 
         private void checkedListBox_lang_LostFocus(object sender, EventArgs e)
         {
-            var a = sender as CheckedListBox;
-            a.ClearSelected();
+            var list = sender as CheckedListBox;
+            list.ClearSelected();
         }
 
         private void SelectLanguage_Shown(object sender, EventArgs e)
@@ -164,11 +164,11 @@ namespace Trados_Sneaker
 
         private void textBox_search_TextChanged(object sender, EventArgs e)
         {
-            var a = sender as TextBox;
+            var textBox = sender as TextBox;
 
             checkedListBox_lang.ClearSelected();
 
-            string search = a.Text;
+            string search = textBox.Text;
             // The filter is rebuilt from the base each time rather than appended to, so repeated
             // typing does not stack conditions.
             dataview.RowFilter = sourceColumn + " = false";
@@ -202,8 +202,8 @@ namespace Trados_Sneaker
 
         private void checkedListBox_lang_ItemCheck(object sender, ItemCheckEventArgs e)
         {
-            var a = sender as CheckedListBox;
-            DataRowView drv = a.Items[e.Index] as DataRowView;
+            var list = sender as CheckedListBox;
+            DataRowView drv = list.Items[e.Index] as DataRowView;
 
             DataRow dr = table.Rows.Find(drv[codeColumn].ToString());
             // The row is looked up by key in the table, not through the view index, because the
@@ -218,15 +218,15 @@ namespace Trados_Sneaker
 
         private void checkBox_all_CheckedChanged(object sender, EventArgs e)
         {
-            var a = sender as CheckBox;
+            var checkBox = sender as CheckBox;
 
             bool check = false;
 
-            if (a.CheckState == CheckState.Checked)
+            if (checkBox.CheckState == CheckState.Checked)
                 check = true;
-            else if (a.CheckState == CheckState.Unchecked)
+            else if (checkBox.CheckState == CheckState.Unchecked)
                 check = false;
-            else if (a.CheckState == CheckState.Indeterminate)
+            else if (checkBox.CheckState == CheckState.Indeterminate)
                 return;
 
             // This affects only rows visible in the view, so ticks on rows hidden by the search
@@ -291,7 +291,7 @@ namespace Trados_Sneaker
 
         private void toolStripSplitButton_code_save_DropDownItemClicked(object sender, ToolStripItemClickedEventArgs e)
         {
-            var a = sender as ToolStripSplitButton;
+            var splitButton = sender as ToolStripSplitButton;
 
             if (Convert.ToString(e.ClickedItem.Tag) == "0") // saveList
             {
@@ -305,11 +305,11 @@ namespace Trados_Sneaker
                 {
                     XElement root = saveList_doc.Root;
                     codes = root.Elements().ToList();
-                    var aa = new SaveLanguageList(codes);
-                    if (aa.ShowDialog() == DialogResult.OK)
+                    var dialog = new SaveLanguageList(codes);
+                    if (dialog.ShowDialog() == DialogResult.OK)
                     {
                         XElement e_list = new XElement("langs");
-                        e_list.SetAttributeValue("name", aa.name);
+                        e_list.SetAttributeValue("name", dialog.name);
 
                         var ch = dataview.Table.Rows.Cast<DataRow>().Where(x => Convert.ToBoolean(x[checkedColumn])).ToList();
                         ch.ForEach(x => e_list.Add(new XElement("lang", new XAttribute("lang", x[codeColumn]))));
@@ -317,7 +317,7 @@ namespace Trados_Sneaker
 
                         codes = root.Elements().ToList();
 
-                        Add_ToolStripMenuItem(aa.name);
+                        Add_ToolStripMenuItem(dialog.name);
 
                         saveList_doc.Save("xsls\\code-save.xml");
 
@@ -326,12 +326,12 @@ namespace Trados_Sneaker
                         toolStripSplitButton_code_save.DropDownItemClicked -= toolStripSplitButton_code_save_DropDownItemClicked;
                         toolStripSplitButton_code_save.DropDownItemClicked += toolStripSplitButton_code_save_DropDownItemClicked;
                     }
-                    aa.Dispose();
+                    dialog.Dispose();
                 }
             }
             else if (Convert.ToString(e.ClickedItem.Tag) == "lang") // langs click
             {
-                int k = a.DropDownItems.IndexOf(e.ClickedItem);
+                int k = splitButton.DropDownItems.IndexOf(e.ClickedItem);
 
                 // The first two drop-down entries are the save command and the separator, so menu
                 // index k maps to codes[k - 2]. This holds only while codes stays in the same
@@ -383,12 +383,12 @@ namespace Trados_Sneaker
         {
             if (MessageBox.Show(this, "이 목록을 삭제 하시겠습니까?", "삭제 확인", MessageBoxButtons.OKCancel) == DialogResult.OK)
             {
-                var ss = sender as ToolStripMenuItem;
+                var item = sender as ToolStripMenuItem;
 
                 // The index must be read before Remove, since removing shifts every later item
                 // down by one.
-                int k = toolStripSplitButton_code_save.DropDownItems.IndexOf(ss);
-                toolStripSplitButton_code_save.DropDownItems.Remove(ss);
+                int k = toolStripSplitButton_code_save.DropDownItems.IndexOf(item);
+                toolStripSplitButton_code_save.DropDownItems.Remove(item);
 
                 XElement root = saveList_doc.Root;
 
@@ -416,8 +416,8 @@ namespace Trados_Sneaker
             if (MessageBox.Show(this, "해당 언어를 수정하시겠습니까?", drv[labelColumn] + " 수정", MessageBoxButtons.OKCancel) == DialogResult.OK)
             {
                 List<XElement> codes = langCode_doc.Root.Elements().ToList();
-                var a = new SetLangaugeInform(codes, drv[codeColumn].ToString(), drv[labelColumn].ToString());
-                if (a.ShowDialog() == DialogResult.OK)
+                var dialog = new SetLangaugeInform(codes, drv[codeColumn].ToString(), drv[labelColumn].ToString());
+                if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     // The old code is taken from drv before the row changes, because editing the
                     // key column changes what drv returns.
@@ -425,8 +425,8 @@ namespace Trados_Sneaker
                     var data = dataview.Table.Rows.Cast<DataRow>().FirstOrDefault(x => x[codeColumn].ToString() == oldCode);
                     if (data != null)
                     {
-                        data[codeColumn] = a.code;
-                        data[labelColumn] = a.name + " (" + a.code + ")";
+                        data[codeColumn] = dialog.code;
+                        data[labelColumn] = dialog.name + " (" + dialog.code + ")";
                         dataview.Table.AcceptChanges();
                     }
                     // The XML is searched by the old code, read from drv before the change. The text
@@ -434,8 +434,8 @@ namespace Trados_Sneaker
                     var fdata = langCode_doc.Root.XPathSelectElement("code[@lang='" + oldCode + "']");
                     if (fdata != null)
                     {
-                        fdata.SetAttributeValue("lang", a.code);
-                        fdata.SetValue(a.name);
+                        fdata.SetAttributeValue("lang", dialog.code);
+                        fdata.SetValue(dialog.name);
 
                         langCode_doc.Save("xsls\\lang-code.xml");
                     }
@@ -461,10 +461,10 @@ namespace Trados_Sneaker
                     langCode_doc.Save("xsls\\lang-code.xml");
                 }
 
-                var delrows = dataview.Table.Rows.Find(drv[codeColumn].ToString());
-                if (delrows != null)
+                var delrow = dataview.Table.Rows.Find(drv[codeColumn].ToString());
+                if (delrow != null)
                 {
-                    delrows.Delete();
+                    delrow.Delete();
                     dataview.Table.AcceptChanges();
                 }
 
@@ -478,19 +478,19 @@ namespace Trados_Sneaker
             {
                 List<XElement> codes = langCode_doc.Root.Elements().ToList();
 
-                var a = new SetLangaugeInform(codes, null, null);
+                var dialog = new SetLangaugeInform(codes, null, null);
 
-                if (a.ShowDialog() == DialogResult.OK)
+                if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     // Rows.Add throws if the code is already in the table because the code is the
                     // primary key. In that case the XML is left untouched, since it is written
                     // afterwards.
-                    dataview.Table.Rows.Add(new object[] { a.code, a.name, a.name + " (" + a.code + ")", false, false});
+                    dataview.Table.Rows.Add(new object[] { dialog.code, dialog.name, dialog.name + " (" + dialog.code + ")", false, false});
                     dataview.Table.AcceptChanges();
 
                     XElement insertElement = new XElement("code");
-                    insertElement.SetAttributeValue("lang", a.code);
-                    insertElement.SetValue(a.name);
+                    insertElement.SetAttributeValue("lang", dialog.code);
+                    insertElement.SetValue(dialog.name);
                     langCode_doc.Root.Add(insertElement);
 
                     langCode_doc.Save("xsls\\lang-code.xml");
